@@ -1612,3 +1612,14 @@ public class GlobalManager : MonoBehaviour
 
   #endregion
 }
+
+/// <summary>
+/// Alarm texts: each value is the index of its text in the text table.
+/// </summary>
+public enum ALARM
+{
+    CHECK_INFO_GOLD_A = 117,    // 골드 부족
+    CHECK_INFO_DIA_A = 118,     // 다이아 부족
+    INAPP_2_CALL = 121,         // 몬스터 정지
+    GET_BACK_FARM = 122,        // 오프라인 골드 %d
+}

@@ -12,7 +12,7 @@ public class HitCon : MonoBehaviour
 		}
 		else
 		{
-			GlobalManager.instance.PlayEFFECT(0xfU);
+			GlobalManager.instance.PlayEFFECT(0xf);
 		}
 	}
 

@@ -166,23 +166,23 @@ public class MonHitEvent : MonoBehaviour
 		case "Axe":
 		case "Axe_S":
 			this.SetDmg();
-			GlobalManager.instance.PlayEFFECT(4U);
+			GlobalManager.instance.PlayEFFECT(4);
 			break;
 		case "Axe_Gold":
 			this.SetGoldAxeHit();
-			GlobalManager.instance.PlayEFFECT(4U);
+			GlobalManager.instance.PlayEFFECT(4);
 			break;
 		case "Axe_Gold_Big":
 			this.SetMonsterDmg();
 			this.SetGoldAxeHit();
-			GlobalManager.instance.PlayEFFECT(4U);
+			GlobalManager.instance.PlayEFFECT(4);
 			break;
 		case "Line":
 			if (TutorialManager.instance.IsTutorialClear())
 			{
 				this.SetDie();
 				GlobalManager.instance.player.SetDemage();
-				GlobalManager.instance.PlayEFFECT(0x14U);
+				GlobalManager.instance.PlayEFFECT(0x14);
 			}
 			else
 			{
@@ -207,21 +207,21 @@ public class MonHitEvent : MonoBehaviour
 		case "Axe":
 		case "Axe_S":
 			this.SetDmg();
-			GlobalManager.instance.PlayEFFECT(4U);
+			GlobalManager.instance.PlayEFFECT(4);
 			break;
 		case "Axe_Gold":
 			this.SetGoldAxeHit();
-			GlobalManager.instance.PlayEFFECT(4U);
+			GlobalManager.instance.PlayEFFECT(4);
 			break;
 		case "Axe_Gold_Big":
 			this.SetMonsterDmg();
 			this.SetGoldAxeHit();
-			GlobalManager.instance.PlayEFFECT(4U);
+			GlobalManager.instance.PlayEFFECT(4);
 			break;
 		case "Line":
 			this.SetDie();
 			GlobalManager.instance.player.SetDemage();
-			GlobalManager.instance.PlayEFFECT(0x14U);
+			GlobalManager.instance.PlayEFFECT(0x14);
 			break;
 		}
 		if (collision.tag.Equals("Axe"))
@@ -281,7 +281,7 @@ public class MonHitEvent : MonoBehaviour
 	public void SetDieForce()
 	{
 		this.anim.SetTrigger("die");
-		GlobalManager.instance.PlayEFFECT(0x13U);
+		GlobalManager.instance.PlayEFFECT(0x13);
 	}
 
 	public void SetDie()
@@ -293,7 +293,7 @@ public class MonHitEvent : MonoBehaviour
 			this.isGoldAxeDie = false;
 			GlobalManager.instance.player.CreateMonsterGold(base.transform.position, this.goldCntMax);
 		}
-		GlobalManager.instance.PlayEFFECT(0x13U);
+		GlobalManager.instance.PlayEFFECT(0x13);
 		if (TutorialManager.instance.IsTutorialClear())
 		{
 			GlobalManager.instance.AddDieMonsterCnt();

@@ -279,3 +279,11 @@ public class TitleManager : MonoBehaviour
         }
     }
 }
+
+/// <summary>
+/// Effect clip indices into GlobalManager.EFFECT.
+/// </summary>
+public enum SOUND_EFFECT
+{
+    BTN_CLICK = 5,
+}

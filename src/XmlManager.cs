@@ -414,3 +414,31 @@ public class XmlManager : MonoBehaviour
         return result;
     }
 }
+
+/// <summary>
+/// Upgrade rows of the upgrade table: stats 0-7, axes 50-61.
+/// </summary>
+public enum SHOP_CODE
+{
+    STATE_1 = 0,
+    STATE_2,
+    STATE_3,
+    STATE_4,
+    STATE_5,
+    STATE_6,
+    STATE_7,
+    STATE_8,
+
+    STATE_1_PLUS = 50,
+    STATE_2_PLUS,
+    STATE_3_PLUS,
+    STATE_4_PLUS,
+    STATE_5_PLUS,
+    STATE_6_PLUS,
+    STATE_7_PLUS,
+    STATE_8_PLUS,
+    STATE_9_PLUS,
+    STATE_10_PLUS,
+    STATE_11_PLUS,
+    STATE_12_PLUS,
+}
