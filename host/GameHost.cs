@@ -48,9 +48,15 @@ public static class GameHost
         if (!Ended) Run("quit");
     }
 
-    /// <summary>Runs one command line (DESIGN section 6); `#` starts a comment.</summary>
+    /// <summary>Runs one command line (DESIGN section 6), or each line of several; `#` starts a
+    /// comment. Unlike Run(TextReader), the end of the text does not quit.</summary>
     public static void Run(string commandLine)
     {
+        if (commandLine.Contains('\n'))
+        {
+            foreach (var l in commandLine.Split('\n')) Run(l);
+            return;
+        }
         if (Ended) return;
         int hash = commandLine.IndexOf('#');
         if (hash >= 0) commandLine = commandLine.Substring(0, hash);
