@@ -32,7 +32,7 @@ namespace UnityEngine
     public static class Input
     {
         static Touch[] m_touches = new Touch[0];
-        static KeyCode m_keyDown, m_nextKeyDown;
+        static KeyCode m_keyDown;
 
         public static int touchCount => m_touches.Length;
         public static Touch[] touches => (Touch[])m_touches.Clone();
@@ -50,7 +50,7 @@ namespace UnityEngine
         public static void SetKeyDown(KeyCode key) { m_keyDown = key; }
 
         internal static void EndFrame() { m_keyDown = KeyCode.None; }
-        internal static void Reset() { m_touches = new Touch[0]; m_keyDown = m_nextKeyDown = KeyCode.None; }
+        internal static void Reset() { m_touches = new Touch[0]; m_keyDown = KeyCode.None; }
     }
 
     public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
