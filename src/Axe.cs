@@ -80,7 +80,6 @@ public class Axe : MonoBehaviour
         if (gameObject.activeSelf && !player.mp_state_1.activeSelf && !player.isMagent)
         {
             player.isMagent = true;
-            m_fRayX = 0f;
             // No gravity, so a zero velocity holds the axe where it is.
             GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             TutorialManager.instance.isTouchMagent = true;

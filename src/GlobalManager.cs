@@ -1596,7 +1596,7 @@ public class GlobalManager : MonoBehaviour
 			// Whole minutes times 60/180 times 0.01 equals minutes / 300. For example, 2 h 15 min
 			// is 135 minutes, giving 135 * 60 / 180 * 0.01 = 0.45. The cap of 1 is reached at 300
 			// minutes.
-			double roundTime = (deltaTick * 60f / 180f) * 0.01f;
+			double roundTime = (deltaTick * 60.0 / 180.0) * 0.01;
 			if(roundTime > 1)
 			{
 				roundTime = 1; 
