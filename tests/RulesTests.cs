@@ -53,7 +53,7 @@ public class RulesTests : GameTest
 
     [Theory]
     [InlineData(2, 0)]
-    [InlineData(30, 30)] // fails while GetSave_Gold truncates float products (pays 29): see the report
+    [InlineData(30, 30)]
     [InlineData(150, 150)]
     [InlineData(600, 300)]
     [InlineData(1500, 300)]
