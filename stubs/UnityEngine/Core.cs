@@ -11,16 +11,15 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1f;
-        public static float time;
         public static int frameCount;
         public static float deltaTime => Engine.FrameTime * timeScale;
         public static float unscaledDeltaTime => Engine.FrameTime;
-        internal static void Reset() { timeScale = 1f; time = 0; frameCount = 0; }
+        internal static void Reset() { timeScale = 1f; frameCount = 0; }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public struct Touch
     {
@@ -89,8 +88,7 @@ namespace UnityEngine
     public class Camera
     {
         public static Camera main { get; } = new Camera();
-        public bool orthographic = true;
-        public float orthographicSize = 8f;
+        const float orthographicSize = 8f;
 
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
@@ -127,7 +125,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { values[key] = value.ToString(CultureInfo.InvariantCulture); }
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) ? v : defaultValue;
         public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) => values.ContainsKey(key);
 
         public static void Save()
         {

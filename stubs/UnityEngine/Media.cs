@@ -54,13 +54,9 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, List<(float at, Action action)>> clips = new Dictionary<string, List<(float, Action)>>();
-        readonly Dictionary<string, int> integers = new Dictionary<string, int>();
         string clip;
         float clipTime;
 
-        /// <summary>The last trigger set, whether or not a clip answers it.</summary>
-        public string lastTrigger;
-        public string currentClip => clip;
 
         public void AddClipEvent(string clipName, float seconds, Action action)
         {
@@ -72,12 +68,11 @@ namespace UnityEngine
 
         public void SetTrigger(string name)
         {
-            lastTrigger = name;
             if (clips.ContainsKey(name)) Play(name);
         }
 
-        public void SetInteger(string name, int value) { integers[name] = value; }
-        public int GetInteger(string name) => integers.TryGetValue(name, out int v) ? v : 0;
+        /// <summary>No clip here reads parameters.</summary>
+        public void SetInteger(string name, int value) { }
 
         void Play(string name)
         {

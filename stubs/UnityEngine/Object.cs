@@ -30,14 +30,6 @@ namespace UnityEngine
             return copy;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-
-        public static void Destroy(Object obj)
-        {
-            if (obj is GameObject go) Engine.DestroyObject(go);
-            else if (obj is Component c) Engine.DestroyComponent(c);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             if (target is GameObject go) go.keep = true;
@@ -111,8 +103,6 @@ namespace UnityEngine
             foreach (var c in components) if (c is T t && !c.destroyed) list.Add(t);
             return list.ToArray();
         }
-
-        public bool CompareTag(string t) => tag == t;
     }
 
     public class Component : Object
@@ -123,7 +113,6 @@ namespace UnityEngine
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public bool CompareTag(string t) => gameObject.tag == t;
     }
 
     public class Behaviour : Component
@@ -183,9 +172,6 @@ namespace UnityEngine
             p?.children.Add(this);
             position = world;
         }
-
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         /// <summary>Moves by v in world space.</summary>
         public void Translate(Vector3 v) { position = position + v; }
