@@ -344,11 +344,13 @@ public class MainTests : GameTest
         Assert.True(On("popups0"));
         Assert.Equal(T(139), Txt("text_pause_tip"));
         Assert.Equal(0, Time.timeScale);
+        Assert.EndsWith("log: ad: banner " + ADMananger.AD_UNIT_ID_BANNER2 + " shown at Top\n", Log);
         float y = Monsters[0].transform.position.y;
         Run("wait 1");
         Assert.Equal(y, Monsters[0].transform.position.y);
         Run("click Continue");
         Assert.False(On("popups0"));
+        Assert.EndsWith("log: ad: banner " + ADMananger.AD_UNIT_ID_BANNER2 + " hidden\n", Log);
         Assert.Equal(1, Time.timeScale);
         Player before = P;
         Run("click Pause\nclick Restart\nwait 0.05");

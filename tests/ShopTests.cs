@@ -10,6 +10,7 @@ public class ShopTests : GameTest
     {
         OpenShop("m_dGold 1000");
         Assert.True(On("tabGrp0") && On("selectTabFocus0") && !On("tabGrp1"));
+        Assert.Contains("log: ad: banner " + ADMananger.AD_UNIT_ID_BANNER + " shown", Log);
         Assert.Equal("Lv.1", Txt("textStateLV0"));
         Assert.Equal("66", Txt("textStateUpgradeCost0"));
         Assert.Equal("Damage\n<color=#EC9D38FF>10▶20</color>", Txt("textStateUpgradeInfo0"));
@@ -25,6 +26,7 @@ public class ShopTests : GameTest
         Assert.True(On("tabGrp2") && On("selectTabFocus2") && !On("tabGrp1"));
         Run("click ShopExit");
         Assert.True(On("popups1") && !On("popups3"));
+        Assert.Contains("log: ad: banner " + ADMananger.AD_UNIT_ID_BANNER + " hidden", Log);
     }
 
     [Fact]
