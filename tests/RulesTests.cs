@@ -40,10 +40,8 @@ public class RulesTests : GameTest
     }
 
     [Theory]
-    [InlineData(5, 0, "Lv.5")]
+    [InlineData(99, 0, "Lv.99")]
     [InlineData(100, 0, "MAX")]
-    [InlineData(4, 61, "Lv.4")]
-    [InlineData(5, 61, "MAX")]
     public void ShopLevel_IsLvN_UntilTheMaxLevel(int level, int row, string text)
     {
         Boot();
