@@ -133,12 +133,13 @@ namespace UnityEngine
             }
 
             var live = colliders.FindAll(Live);
+            var bodies = live.ConvertAll(c => c.body);
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
                 {
                     Collider2D a = live[i], b = live[j];
-                    Rigidbody2D ra = a.body, rb = b.body;
+                    Rigidbody2D ra = bodies[i], rb = bodies[j];
                     if (ra == null && rb == null) continue;
                     if (ra != null && rb != null && !ra.isKinematic && !rb.isKinematic) continue;
                     if (!Live(a) || !Live(b) || !Overlap(a, b)) continue;
