@@ -1,7 +1,9 @@
 // Stand-in for Unity's 2D physics: bodies move by their velocity (no gravity); new contacts send
 // OnCollisionEnter2D / OnTriggerEnter2D, lasting trigger contacts OnTriggerStay2D; a dynamic body
-// is pushed out along the shallower axis and its velocity reflected on that axis. Rotation is
-// ignored. Two dynamic bodies pass through each other (the game's axes share one layer).
+// is pushed out along the shallower axis and its velocity reflected on that axis, on every step
+// that it overlaps a solid collider. A frame moves in steps of at most MaxStep, so no body passes
+// a collider within one frame. Rotation is ignored. Two dynamic bodies pass through each other
+// (the game's axes share one layer).
 using System;
 using System.Collections.Generic;
 
@@ -122,16 +124,30 @@ namespace UnityEngine
             return Math.Abs(ca.x - cb.x) < a.Half.x + b.Half.x && Math.Abs(ca.y - cb.y) < a.Half.y + b.Half.y;
         }
 
+        /// <summary>The farthest a body moves between two contact checks.</summary>
+        const float MaxStep = 0.25f;
+
         internal static void Step()
         {
-            float dt = Time.deltaTime;
-            foreach (var col in colliders.ToArray())
+            var moving = colliders.FindAll(c => c.body != null && !c.body.isKinematic && c.gameObject.activeInHierarchy && c.gameObject.GetComponent<Collider2D>() == c);
+            float farthest = 0;
+            foreach (var col in moving) farthest = Math.Max(farthest, col.body.velocity.magnitude * Time.deltaTime);
+            int steps = Math.Max(1, (int)Math.Ceiling(farthest / MaxStep));
+            var before = touching;
+            for (int s = 1; s <= steps; s++)
             {
-                Rigidbody2D rb = col.body;
-                if (rb != null && !rb.isKinematic && col.gameObject.activeInHierarchy && rb.gameObject.GetComponent<Collider2D>() == col)
-                    rb.transform.position = rb.transform.position + (Vector3)(rb.velocity * dt);
+                float dt = Time.deltaTime / steps;
+                foreach (var col in moving)
+                    if (col.gameObject.activeInHierarchy)
+                        col.transform.position = col.transform.position + (Vector3)(col.body.velocity * dt);
+                Contacts(before, s == steps);
             }
+        }
 
+        /// <summary>Sends the new contacts (and, on the frame's last step, the lasting trigger ones)
+        /// and pushes dynamic bodies out of solid colliders.</summary>
+        static void Contacts(HashSet<(Collider2D, Collider2D)> before, bool last)
+        {
             var live = colliders.FindAll(Live);
             var bodies = live.ConvertAll(c => c.body);
             var now = new HashSet<(Collider2D, Collider2D)>();
@@ -145,22 +161,16 @@ namespace UnityEngine
                     if (!Live(a) || !Live(b) || !Overlap(a, b)) continue;
                     now.Add((a, b));
                     bool trigger = a.isTrigger || b.isTrigger;
-                    if (touching.Contains((a, b)))
-                    {
-                        if (trigger)
-                        {
-                            Engine.SendToObject(a.gameObject, "OnTriggerStay2D", b);
-                            Engine.SendToObject(b.gameObject, "OnTriggerStay2D", a);
-                        }
-                        continue;
-                    }
                     if (trigger)
                     {
-                        Engine.SendToObject(a.gameObject, "OnTriggerEnter2D", b);
-                        Engine.SendToObject(b.gameObject, "OnTriggerEnter2D", a);
+                        string message = !touching.Contains((a, b)) ? "OnTriggerEnter2D" : last && before.Contains((a, b)) ? "OnTriggerStay2D" : null;
+                        if (message == null) continue;
+                        Engine.SendToObject(a.gameObject, message, b);
+                        Engine.SendToObject(b.gameObject, message, a);
                         continue;
                     }
                     Vector2 point = Bounce(a, b, ra, rb);
+                    if (touching.Contains((a, b))) continue;
                     var contacts = new[] { new ContactPoint2D { point = point } };
                     Engine.SendToObject(a.gameObject, "OnCollisionEnter2D", new Collision2D { collider = b, contacts = contacts });
                     Engine.SendToObject(b.gameObject, "OnCollisionEnter2D", new Collision2D { collider = a, contacts = contacts });
@@ -181,7 +191,8 @@ namespace UnityEngine
             Rigidbody2D body = mover.body;
             Collider2D other = mover == a ? b : a;
             Vector2 d = mover.Center - other.Center;
-            float depthX = maxX - minX, depthY = maxY - minY;
+            // How far the mover must go, along each axis, to clear the other shape.
+            float depthX = mover.Half.x + other.Half.x - Math.Abs(d.x), depthY = mover.Half.y + other.Half.y - Math.Abs(d.y);
             Vector3 pos = mover.transform.position;
             Vector2 v = body.velocity;
             if (depthX < depthY)
