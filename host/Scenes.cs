@@ -39,9 +39,10 @@ public static partial class Scenes
         return b;
     }
 
+    /// <summary>The object's animator (added if it has none) with the clips' events.</summary>
     static Animator Anim(GameObject go, params (string clip, float seconds, Action action)[] events)
     {
-        var a = go.AddComponent<Animator>();
+        var a = go.GetComponent<Animator>() ?? go.AddComponent<Animator>();
         foreach (var e in events) a.AddClipEvent(e.clip, e.seconds, e.action);
         return a;
     }

@@ -241,6 +241,15 @@ public class MainTests : GameTest
         Assert.Equal(T(119), Alarm);
         Assert.True(On("bossGauge"));
         Assert.Equal("bgm1", G.asBGM.clip.name);
+        // For its first second on the field the boss takes no damage (the fight below shows that
+        // hits count after it).
+        var mon = boss.GetComponent<MonHitEventBoss1>();
+        Throw();
+        P.axe.transform.position = boss.transform.position - new Vector3(0, 1.6f, 0);
+        P.axe.GetComponent<Rigidbody2D>().velocity = Vector2.up * 8;
+        GameHost.Steps(3);
+        Assert.True(P.axe.GetComponent<Rigidbody2D>().velocity.y < 0, "the axe did not hit the boss");
+        Assert.Equal(550, mon.Hp);
         float prev = boss.transform.position.y;
         bool rising = false;
         int retreats = 0;
