@@ -74,9 +74,10 @@ public static class GameHost
                     Input.SetTouches();
                     break;
                 case "drag":
+                    int moves = Math.Max(1, (int)Math.Round((a.Length > 5 ? F(5) : 0.5f) * 60));
                     Touch(F(1), F(2), TouchPhase.Began);
-                    for (int i = 1; i <= 30; i++)
-                        Touch(F(1) + (F(3) - F(1)) * i / 30f, F(2) + (F(4) - F(2)) * i / 30f, TouchPhase.Moved);
+                    for (int i = 1; i <= moves; i++)
+                        Touch(F(1) + (F(3) - F(1)) * i / moves, F(2) + (F(4) - F(2)) * i / moves, TouchPhase.Moved);
                     Touch(F(3), F(4), TouchPhase.Ended);
                     Input.SetTouches();
                     break;
@@ -121,18 +122,36 @@ public static class GameHost
 
     static void Click(string name)
     {
-        Button button = Engine.Objects.Where(go => go.name == name && go.activeInHierarchy)
+        Button button = Engine.Objects.Where(go => go.name == name && go.activeInHierarchy && !Covered(go))
             .Select(go => go.GetComponent<Button>()).LastOrDefault(b => b != null && b.enabled);
         if (button == null) { Out.WriteLine("no button " + name); return; }
         button.onClick.Invoke();
         Steps(1);
     }
 
+    /// <summary>True when an open popup (pause, clear, game over, shop, review, revival) lies over
+    /// go: the popup was made after go (later objects are drawn on top) and does not hold it.</summary>
+    static bool Covered(GameObject go)
+    {
+        Player player = GlobalManager.instance != null ? GlobalManager.instance.player : null;
+        if (player == null) return false;
+        var objects = Engine.Objects.ToList();
+        foreach (var popup in player.popups.Append(player.gob_Review).Append(player.gob_revival))
+        {
+            if (!popup.activeInHierarchy || objects.IndexOf(popup) < objects.IndexOf(go)) continue;
+            Transform t = go.transform;
+            while (t != null && t != popup.transform) t = t.parent;
+            if (t == null) return true;
+        }
+        return false;
+    }
+
     /// <summary>The active object of that name, the last created if several (null if none).</summary>
     public static GameObject Find(string name) =>
         Engine.Objects.LastOrDefault(go => go.name == name && go.activeInHierarchy);
 
-    /// <summary>The screen as `show` prints it: scene, texts, buttons, tagged objects, hud.</summary>
+    /// <summary>The screen as `show` prints it: scene, texts, buttons, tagged objects, drop items
+    /// and the drop box, the title picture, hud.</summary>
     public static string Show()
     {
         var sb = new StringBuilder();
@@ -146,19 +165,25 @@ public static class GameHost
         foreach (var go in live)
         {
             Button b = go.GetComponent<Button>();
-            if (b != null && b.enabled) sb.Append("button ").Append(go.name).Append('\n');
+            if (b != null && b.enabled && !Covered(go)) sb.Append("button ").Append(go.name).Append('\n');
         }
         foreach (var go in live)
         {
-            if (string.IsNullOrEmpty(go.tag) || go.tag == "Untagged") continue;
+            DropItem item = go.GetComponent<DropItem>();
+            string kind = !string.IsNullOrEmpty(go.tag) && go.tag != "Untagged" ? go.tag : item != null ? "item" : go.GetComponent<DropBox>() != null ? "box" : null;
+            if (kind == null) continue;
             Vector3 p = go.transform.position;
-            sb.Append(FormattableString.Invariant($"object {go.tag} {go.name} {p.x:0.00} {p.y:0.00}\n"));
+            string name = item != null ? item.boxCold2D.name : go.name;
+            sb.Append(FormattableString.Invariant($"object {kind} {name} {p.x:0.00} {p.y:0.00}\n"));
         }
+        foreach (var tm in live.Select(go => go.GetComponent<TitleManager>()).Where(tm => tm != null))
+            foreach (var title in tm.title.Where(t => t.activeInHierarchy))
+                sb.Append("picture ").Append(title.name).Append('\n');
         GlobalManager gm = GlobalManager.instance;
         Player player = gm.player;
         int hearts = player != null ? gm.m_iHp : 0;
         bool rage = player != null && player.mp_state_1.activeInHierarchy;
-        sb.Append($"hud hearts={hearts} rage={(rage ? "on" : "off")} bgm={(gm.asBGM.clip != null ? gm.asBGM.clip.name : "none")}")
+        sb.Append($"hud hearts={hearts} mp={gm.m_iMp}/{gm.m_iMpBase} rage={(rage ? "on" : "off")} bgm={(gm.asBGM.clip != null ? gm.asBGM.clip.name : "none")}")
           .Append(gm.asBGM.mute ? " muted" : "").Append(" effects").Append(gm.asEFFECT.mute ? " muted" : "").Append('\n');
         return sb.ToString();
     }
