@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System;
 using System.Text;
+using System.Globalization;
 
 
 /// <summary>
@@ -477,9 +478,9 @@ public class GlobalManager : MonoBehaviour
         PlayerPrefs.SetInt("m_iLastBossStage", m_iLastBossStage);
         // Gold and diamonds are stored as strings because PlayerPrefs only holds int, float and
         // string, and a float would lose precision on large doubles. LoadData parses them back
-        // with double.Parse in the current culture.
-        PlayerPrefs.SetString("m_dDiamond", m_dDiamond.ToString()); //Diamond
-        PlayerPrefs.SetString("m_dGold", m_dGold.ToString());
+        // with double.Parse, both in the invariant culture.
+        PlayerPrefs.SetString("m_dDiamond", m_dDiamond.ToString(CultureInfo.InvariantCulture)); //Diamond
+        PlayerPrefs.SetString("m_dGold", m_dGold.ToString(CultureInfo.InvariantCulture));
         PlayerPrefs.SetInt("m_iTutorial", m_iTutorial); //m_iTutorial
 
         PlayerPrefs.SetInt("m_iSoundMuteBGM", m_iSoundMuteBGM);
@@ -532,8 +533,8 @@ public class GlobalManager : MonoBehaviour
     {
         m_iStage = PlayerPrefs.GetInt("m_iStage", 1);
         m_iLastBossStage = PlayerPrefs.GetInt("m_iLastBossStage", 0);
-        m_dDiamond = double.Parse(PlayerPrefs.GetString("m_dDiamond", "0"));
-        m_dGold = double.Parse(PlayerPrefs.GetString("m_dGold", "0"));
+        m_dDiamond = double.Parse(PlayerPrefs.GetString("m_dDiamond", "0"), CultureInfo.InvariantCulture);
+        m_dGold = double.Parse(PlayerPrefs.GetString("m_dGold", "0"), CultureInfo.InvariantCulture);
 
         m_iTutorial = PlayerPrefs.GetInt("m_iTutorial", 0);
         m_iSoundMuteBGM = PlayerPrefs.GetInt("m_iSoundMuteBGM", 0);
@@ -579,8 +580,8 @@ public class GlobalManager : MonoBehaviour
         
         // A missing timestamp defaults to now, so a fresh install starts with zero time away and
         // no offline gold. Both fields read the same key; only m_sTimeGoldSave moves later.
-        m_sTimeGoldSave = PlayerPrefs.GetString("m_sTimeGoldSave", System.DateTime.UtcNow.ToString());
-        m_sTimeGoldSaveLoad = PlayerPrefs.GetString("m_sTimeGoldSave", System.DateTime.UtcNow.ToString());
+        m_sTimeGoldSave = PlayerPrefs.GetString("m_sTimeGoldSave", System.DateTime.UtcNow.ToString(CultureInfo.InvariantCulture));
+        m_sTimeGoldSaveLoad = PlayerPrefs.GetString("m_sTimeGoldSave", System.DateTime.UtcNow.ToString(CultureInfo.InvariantCulture));
         m_iGoldSaveTimeState = PlayerPrefs.GetInt("m_iGoldSaveTimeState", 0);
 
         // Clears the claimed flag on every load, so the offline reward can be offered again each
@@ -1448,10 +1449,9 @@ public class GlobalManager : MonoBehaviour
     {
         bool isupate = false;
 
-        // The timestamp is written with DateTime.ToString() and read with Convert.ToDateTime. Both
-        // use the current culture's format, so saving and parsing must keep using this same pair
-        // of conversions.
-        DateTime setTime = System.Convert.ToDateTime(m_sTimeGoldSave);
+        // The timestamp is written with DateTime.ToString and read with Convert.ToDateTime, both in
+        // the invariant culture, so a save reads back whatever the device's culture.
+        DateTime setTime = System.Convert.ToDateTime(m_sTimeGoldSave, CultureInfo.InvariantCulture);
         DateTime curTime = DateTime.UtcNow; 
         TimeSpan deltaTime = curTime - setTime;
         int Days = deltaTime.Days;
@@ -1485,7 +1485,7 @@ public class GlobalManager : MonoBehaviour
     {
         if( this.isNextTime() && m_iState_8_lv > 0)
         {
-            m_sTimeGoldSave = DateTime.UtcNow.ToString();
+            m_sTimeGoldSave = DateTime.UtcNow.ToString(CultureInfo.InvariantCulture);
         }
     }
 
@@ -1510,7 +1510,7 @@ public class GlobalManager : MonoBehaviour
     {
         bool isShowGold = false;
 
-        DateTime setTime = System.Convert.ToDateTime(useTime);
+        DateTime setTime = System.Convert.ToDateTime(useTime, CultureInfo.InvariantCulture);
         DateTime curTime = DateTime.UtcNow; 
         TimeSpan deltaTime = curTime - setTime;
 
@@ -1570,7 +1570,7 @@ public class GlobalManager : MonoBehaviour
         // not its totals, so they are added up as whole minutes and seconds are dropped. Under
         // three minutes nothing is paid.
         double getGold = 0;
-        DateTime setTime = System.Convert.ToDateTime(useTime);
+        DateTime setTime = System.Convert.ToDateTime(useTime, CultureInfo.InvariantCulture);
         DateTime curTime = DateTime.UtcNow;
         TimeSpan deltaTime = curTime - setTime;
         int deltaTick = 0;

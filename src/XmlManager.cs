@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -76,7 +77,7 @@ public class XmlManager : MonoBehaviour
     {
         float valueFloat = 0.0f;
         string valueStr = xmlNodeList[idx].SelectSingleNode(valueKind).InnerText;
-        valueFloat = float.Parse(valueStr);
+        valueFloat = float.Parse(valueStr, CultureInfo.InvariantCulture);
         return valueFloat;
     }
 
@@ -84,7 +85,7 @@ public class XmlManager : MonoBehaviour
     {
         double valueDouble = 0.0;
         string valueStr = xmlNodeList[idx].SelectSingleNode(valueKind).InnerText;
-        valueDouble = double.Parse(valueStr);
+        valueDouble = double.Parse(valueStr, CultureInfo.InvariantCulture);
         return valueDouble;
     }
 

@@ -373,7 +373,7 @@ public class MainTests : GameTest
     [Fact]
     public void OfflineGold_IsPaidByTheGoldSaveButton()
     {
-        Play("m_iState_8_lv 1; m_sTimeGoldSave " + System.DateTime.UtcNow.AddMinutes(-150.5));
+        Play("m_iState_8_lv 1; m_sTimeGoldSave " + System.DateTime.UtcNow.AddMinutes(-150.5).ToString(System.Globalization.CultureInfo.InvariantCulture));
         Assert.True(On("GoldSave"));
         Run("click GoldSave");
         Assert.Equal(150, G.m_dGold); // 300 for 5 hours, 2 h 30 min away

@@ -1,10 +1,11 @@
 // The rules the jobs rest on: upgrade values and costs, offline gold, stages and bosses, saving.
 using System;
+using System.Globalization;
 using Xunit;
 
 public class RulesTests : GameTest
 {
-    static string Ago(double minutes) => DateTime.UtcNow.AddMinutes(-minutes).ToString();
+    static string Ago(double minutes) => DateTime.UtcNow.AddMinutes(-minutes).ToString(CultureInfo.InvariantCulture);
 
     [Fact]
     public void UpgradeValues_GeometricForRows037_LinearOtherwise_CappedAtMaxLevel()
@@ -72,6 +73,18 @@ public class RulesTests : GameTest
         Assert.Equal(offered, On("GoldSave"));
         G.GetSave_Gold();
         Assert.False(G.CheckGoldSave());
+    }
+
+    [Fact]
+    public void OfflineGold_TheSavedTimeAndGoldReadBackUnderAnotherCulture()
+    {
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Play("m_iState_8_lv 1; m_dGold 2.5"); // going to Main saves the time
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
+        Boot();
+        Run("wait 1.1\nclick play\nwait 0.05");
+        Assert.False(G.CheckGoldSave());
+        Assert.Equal(2.5, G.m_dGold);
     }
 
     [Theory]

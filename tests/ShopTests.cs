@@ -1,13 +1,17 @@
 // The shop: its three tabs (DESIGN section 7) and the rules they rest on.
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
 public class ShopTests : GameTest
 {
-    [Fact]
-    public void StatsTab_UpgradesForGold_AndTabsSwitch()
+    [Theory]
+    [InlineData("en-US")]
+    [InlineData("de-DE")] // a decimal comma: the tables' fractions read the same
+    public void StatsTab_UpgradesForGold_AndTabsSwitch(string culture)
     {
+        CultureInfo.CurrentCulture = new CultureInfo(culture);
         OpenShop("m_dGold 1000");
         Assert.True(On("tabGrp0") && On("selectTabFocus0") && !On("tabGrp1"));
         Assert.Contains("log: ad: banner " + ADMananger.AD_UNIT_ID_BANNER + " shown", Log);
