@@ -180,15 +180,13 @@ public class MonHitEventBoss1 : MonoBehaviour
                     }
                 } else
                 {
-                    // Kind 25 never moves. After 15 seconds it fires "atk" once. On the next frame
-                    // the else branch clears bAtkMode while the timer keeps growing, so the
-                    // trigger fires again every other frame until InitBossAtkTime or a retreat
-                    // resets the timer.
+                    // Kind 25 never moves. After 15 seconds it fires "atk" once and stays in attack
+                    // mode until InitBossAtkTime or a retreat resets the timer.
                     if (m_fBoss9Time >= 15.0f && bAtkMode == false)
                     {
                         anim.SetTrigger("atk");
                         bAtkMode = true;
-                    } else
+                    } else if (m_fBoss9Time < 15.0f)
                     {
                         m_fBoss9Time += Time.deltaTime;
                         bAtkMode = false;
@@ -293,6 +291,9 @@ public class MonHitEventBoss1 : MonoBehaviour
         if (Hp < 1)
         {
             isGoldAxeDie = true;
+            // SetDmg plays "hit" only while Hp is above 0, so a boss that the big gold axe's first
+            // damage left at 0 is removed by this hit's HitCollderOn.
+            anim.SetTrigger("hit");
         }
     }
 
@@ -369,6 +370,11 @@ public class MonHitEventBoss1 : MonoBehaviour
 
     private void OnTriggerStay2D(Collider2D collision)
     {
+        if (isNotDmg)
+        {
+            return;
+        }
+
         switch (collision.tag)
         {
             case "Axe_Gold_Big":

@@ -276,6 +276,25 @@ public class MainTests : GameTest
         Assert.Equal(0, G.m_iBossOn_State);
     }
 
+    [Fact]
+    public void Boss_TheBigGoldAxe_HurtsItOnlyAfterItsFirstSecond_AndCanKillIt()
+    {
+        Play("m_iStage 11; m_iState_1_lv 15"); // damage 200 against 550
+        var mon = GameHost.Find("boss1").GetComponent<MonHitEventBoss1>();
+        P.ChangeGoldAxeCnt(G.m_iGoldAxe_cnt_max);
+        P.CHangeHp(1);
+        Run("click goldAxe\nwait 0.8");
+        Assert.True(On("goldAxeBig"));
+        Assert.Equal(550, mon.Hp);
+        Assert.Equal(10, G.m_iStage);
+        Run("wait 2.1");
+        mon.Hp = 150; // what earlier hits would leave
+        P.axeGoldManager.goldAxeBig.SetActive(true);
+        Run("wait 0.5");
+        Assert.False(mon.gameObject.activeSelf);
+        Assert.Equal(11, G.m_iStage);
+    }
+
     [Theory]
     [InlineData("revival_dia", 5)]
     [InlineData("revival_ad", 15)]
