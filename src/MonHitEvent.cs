@@ -152,11 +152,10 @@ public class MonHitEvent : MonoBehaviour
 
 	private void SetGoldAxeHit()
 	{
+		// The flag is up while the hit's damage runs, so a kill by it (SetDie) pays the bonus gold.
+		this.isGoldAxeDie = true;
 		this.SetDmg();
-		if (this.Hp < 1)
-		{
-			this.isGoldAxeDie = true;
-		}
+		this.isGoldAxeDie = false;
 	}
 
 	private void OnCollisionEnter2D(Collision2D collision)
@@ -173,8 +172,12 @@ public class MonHitEvent : MonoBehaviour
 			GlobalManager.instance.PlayEFFECT(4);
 			break;
 		case "Axe_Gold_Big":
+			this.isGoldAxeDie = true;
 			this.SetMonsterDmg();
-			this.SetGoldAxeHit();
+			if (this.Hp > 0)
+			{
+				this.SetGoldAxeHit();
+			}
 			GlobalManager.instance.PlayEFFECT(4);
 			break;
 		case "Line":
@@ -214,14 +217,25 @@ public class MonHitEvent : MonoBehaviour
 			GlobalManager.instance.PlayEFFECT(4);
 			break;
 		case "Axe_Gold_Big":
+			this.isGoldAxeDie = true;
 			this.SetMonsterDmg();
-			this.SetGoldAxeHit();
+			if (this.Hp > 0)
+			{
+				this.SetGoldAxeHit();
+			}
 			GlobalManager.instance.PlayEFFECT(4);
 			break;
 		case "Line":
-			this.SetDie();
-			GlobalManager.instance.player.SetDemage();
-			GlobalManager.instance.PlayEFFECT(0x14);
+			if (TutorialManager.instance.IsTutorialClear())
+			{
+				this.SetDie();
+				GlobalManager.instance.player.SetDemage();
+				GlobalManager.instance.PlayEFFECT(0x14);
+			}
+			else
+			{
+				base.transform.position = this.basePos;
+			}
 			break;
 		}
 		if (collision.tag.Equals("Axe"))
@@ -243,10 +257,14 @@ public class MonHitEvent : MonoBehaviour
 			{
 				return;
 			}
-			if (this.m_fBigGoldAxeTime >= 0.3f)
+			if (this.m_fBigGoldAxeTime >= 0.3f && this.Hp > 0)
 			{
+				this.isGoldAxeDie = true;
 				this.SetMonsterDmg();
-				this.SetGoldAxeHit();
+				if (this.Hp > 0)
+				{
+					this.SetGoldAxeHit();
+				}
 				this.m_fBigGoldAxeTime = 0f;
 			}
 			else
