@@ -1090,9 +1090,11 @@ public class Player : MonoBehaviour {
 			GlobalManager.instance.ChangeScene("Title");
 			break;
 		case POPUP_SHOP:
-			// Closing the shop reopens the result popup that was showing before it. ShowPopup sets
-			// m_iPopupKind again, so the check below does not resume time or music.
-			ShowPopup (m_iPopupKindShowBefore);
+			// Closing the shop reopens the result popup that was showing before it, if any. ShowPopup
+			// sets m_iPopupKind again, so the check below does not resume time or music.
+			if (m_iPopupKindShowBefore != POPUP_NONE) {
+				ShowPopup (m_iPopupKindShowBefore);
+			}
 			break;
 		}
 		// Time and music resume only if closing did not open another popup.

@@ -116,8 +116,7 @@ public class SocialManager : MonoBehaviour
         //업적 제대로 보냈다면 저장된 업적에 달성했음을 체크
         if (isSuccess)
         {
-            // The callback reads m_iNowAchievementNum, so it marks whichever kind was passed to
-            // the latest UnlockAchievement call.
+            // UnlockAchievement's callback sets m_iNowAchievementNum to the kind it reported.
             switch (m_iNowAchievementNum)
             {
                 case 0:
@@ -242,7 +241,12 @@ public class SocialManager : MonoBehaviour
         }
 
         //구글 업적 로직에 보냄
-        PlayGamesPlatform.Instance.ReportProgress(strAchievmentID, fAchievementProgress, CheckUnlockAchievement);
+        PlayGamesPlatform.Instance.ReportProgress(strAchievmentID, fAchievementProgress, (bool isSuccess) =>
+        {
+            // Each answer marks the kind it was sent for, though later reports moved the number on.
+            m_iNowAchievementNum = kind;
+            CheckUnlockAchievement(isSuccess);
+        });
     }
 
     //리더보드 보냄
@@ -286,6 +290,9 @@ public class SocialManager : MonoBehaviour
             });
         }
         //리더보드 보여줌
-        PlayGamesPlatform.Instance.ShowLeaderboardUI();
+        else
+        {
+            PlayGamesPlatform.Instance.ShowLeaderboardUI();
+        }
     }
 }
